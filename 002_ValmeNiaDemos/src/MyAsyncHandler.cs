@@ -1,0 +1,5 @@
+using System.Web.UI;
+using System.Web;
+
+namespace ValmeNia.Demos {
+}
