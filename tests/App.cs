@@ -32,5 +32,7 @@ namespace Tests
         public void Dispose() => process.Kill(true);
     }
 
+    public class BundlingApp() : App("./run.sh 001_04BuindlingMinification");
+
     public class DemosApp() : App("rm -f 002_ValmeNiaDemos/src/App_Data/bakery.db; ./run.sh 002_ValmeNiaDemos");
 }

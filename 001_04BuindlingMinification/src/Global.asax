@@ -1,0 +1,1 @@
+<%@ Application Inherits="_04_Buindling_Minification.Global" %>
