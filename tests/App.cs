@@ -35,4 +35,6 @@ namespace Tests
     public class BundlingApp() : App("./run.sh 001_04BuindlingMinification");
 
     public class DemosApp() : App("rm -f 002_ValmeNiaDemos/src/App_Data/bakery.db; ./run.sh 002_ValmeNiaDemos");
+
+    public class WebSocketsApp() : App("dotnet 003_ValmeNiaWebSockets/src/bin/ValmeNia.WebSockets.dll");
 }
