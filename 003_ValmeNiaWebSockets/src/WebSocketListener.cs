@@ -67,6 +67,7 @@ namespace ValmeNia.WebSockets
         switch (rcvResult.MessageType)
         {
           case WebSocketMessageType.Binary:
+            Sockets.Remove(kvp);
             await socket.CloseAsync(WebSocketCloseStatus.InvalidMessageType, "Not supported", CancellationToken.None);
             break;
           case WebSocketMessageType.Close:
@@ -80,11 +81,12 @@ namespace ValmeNia.WebSockets
             while (!rcvResult.EndOfMessage)
             {
               // A message still unfinished after filling all 1024 bytes is rejected with close
-              // code 1004.
+              // code 1009 (message too big).
               if (count >= maxMessageSize)
               {
                 string closeMessage = String.Format("Too big. Max size {0} bytes.", maxMessageSize);
-                await socket.CloseAsync((WebSocketCloseStatus)1004, closeMessage, CancellationToken.None);
+                Sockets.Remove(kvp);
+                await socket.CloseAsync(WebSocketCloseStatus.MessageTooBig, closeMessage, CancellationToken.None);
                 return;
               }
 
