@@ -1,14 +1,11 @@
 // Stand-in for IIS 8's WebSocket support: what a handler calls, over HttpListener, and a host on 127.0.0.1 at the
 // port given for the handlers that ../Web.config registers.
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.WebSockets;
-using System.Security.Principal;
 using System.Threading.Tasks;
-using System.Web.WebSockets;
 using System.Xml.Linq;
 
 namespace System.Web
@@ -21,7 +18,7 @@ namespace System.Web
     public class HttpContext
     {
         private readonly HttpListenerContext context;
-        private Func<AspNetWebSocketContext, Task> webSocketFunc;
+        private Func<WebSocketContext, Task> webSocketFunc;
 
         private HttpContext(HttpListenerContext context)
         {
@@ -33,7 +30,7 @@ namespace System.Web
         public HttpListenerResponse Response => context.Response;
 
         // The host accepts the WebSocket once ProcessRequest has returned, then runs userFunc until it ends.
-        public void AcceptWebSocketRequest(Func<AspNetWebSocketContext, Task> userFunc)
+        public void AcceptWebSocketRequest(Func<WebSocketContext, Task> userFunc)
         {
             webSocketFunc = userFunc;
         }
@@ -67,33 +64,12 @@ namespace System.Web
             }
             var webSocketContext = await context.AcceptWebSocketAsync(null);
             using (webSocketContext.WebSocket)
-                await webSocketFunc(new AspNetWebSocketContext(webSocketContext));
+                await webSocketFunc(webSocketContext);
         }
     }
 }
 
+// The handler names this namespace and calls nothing of it.
 namespace System.Web.WebSockets
 {
-    public class AspNetWebSocketContext : WebSocketContext
-    {
-        private readonly WebSocketContext context;
-
-        public AspNetWebSocketContext(WebSocketContext context)
-        {
-            this.context = context;
-        }
-
-        public override CookieCollection CookieCollection => context.CookieCollection;
-        public override NameValueCollection Headers => context.Headers;
-        public override bool IsAuthenticated => context.IsAuthenticated;
-        public override bool IsLocal => context.IsLocal;
-        public override bool IsSecureConnection => context.IsSecureConnection;
-        public override string Origin => context.Origin;
-        public override Uri RequestUri => context.RequestUri;
-        public override string SecWebSocketKey => context.SecWebSocketKey;
-        public override IEnumerable<string> SecWebSocketProtocols => context.SecWebSocketProtocols;
-        public override string SecWebSocketVersion => context.SecWebSocketVersion;
-        public override IPrincipal User => context.User;
-        public override WebSocket WebSocket => context.WebSocket;
-    }
 }
