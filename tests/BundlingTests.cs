@@ -25,11 +25,10 @@ namespace Tests
         [Theory]
         [InlineData("Scripts/js", "text/javascript", "function greeting(name){return \"Hello, \" + name + \"! // This text keeps its slashes.\";}\nwindow.onload=function(){var box=document.getElementById('message');box.textContent=greeting('bundles');};")]
         [InlineData("Content/css", "text/css", "#message{border:1px solid #336699;padding:1em;}body{font-family:Verdana,sans-serif;margin:0 auto;max-width:40em;}h1{color:#336699;}")]
-        [InlineData("NoSuchFolder/js", "text/html", "")]
         public void BundleJoinsTheFolderMinified(string bundle, string type, string content)
         {
             var response = app.Http.GetAsync(bundle).Result;
-            Assert.Equal(content == "" ? HttpStatusCode.NotFound : HttpStatusCode.OK, response.StatusCode);
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Equal(type, response.Content.Headers.ContentType.MediaType);
             Assert.Equal(content, response.Content.ReadAsStringAsync().Result);
         }

@@ -29,11 +29,6 @@ namespace System.Web.Optimization
         {
             string folder = Path.GetDirectoryName(context.Request.PhysicalPath);
             string type = Path.GetFileName(context.Request.PhysicalPath);
-            if (!Directory.Exists(folder))
-            {
-                context.Response.StatusCode = 404;
-                return;
-            }
             context.Response.ContentType = type == "js" ? "text/javascript" : "text/css";
             foreach (string file in Directory.GetFiles(folder, "*." + type).OrderBy(f => f, StringComparer.Ordinal))
                 context.Response.Write(Minify(File.ReadAllText(file), type == "js"));
