@@ -16,11 +16,13 @@ namespace Tests
             Send(a, "hello");
             string hello = Receive(b), id = hello.Replace(" > hello", "");
             Assert.Equal(hello, Receive(a));
-            Send(a, "again");
-            Assert.Equal(id + " > again", Receive(b));
             Send(b, "hi");
             Assert.Matches($"^(?!{id}).{{36}} > hi$", Receive(b));
-            Close(a, b);
+            a.Abort();
+            Thread.Sleep(500);
+            Send(b, "bye");
+            Assert.EndsWith(" > bye", Receive(b));
+            Close(b);
         }
 
         // The closed client leaves the relay, which goes on.

@@ -14,6 +14,9 @@ namespace ValmeNia.WebSockets
     private const int maxMessageSize = 1024;
 
     private static List<Tuple<string, WebSocket>> sockets;
+
+    // Guards the list; a socket takes one send at a time.
+    private static readonly SemaphoreSlim socketsLock = new SemaphoreSlim(1);
     
     public bool IsReusable
     {
@@ -56,60 +59,86 @@ namespace ValmeNia.WebSockets
       
       // Tuple compares its items, so an entry with the same id and socket is found and not added
       // twice.
+      await socketsLock.WaitAsync();
       int index = Sockets.IndexOf(kvp);
       if (index == -1)
         Sockets.Add(kvp);
+      socketsLock.Release();
       
-      // This loop ends once a close moves the socket out of the Open state.
-      while (socket.State == WebSocketState.Open)
+      try
       {
-        var rcvResult = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
-        switch (rcvResult.MessageType)
+        // This loop ends once a close moves the socket out of the Open state.
+        while (socket.State == WebSocketState.Open)
         {
-          case WebSocketMessageType.Binary:
-            Sockets.Remove(kvp);
-            await socket.CloseAsync(WebSocketCloseStatus.InvalidMessageType, "Not supported", CancellationToken.None);
-            break;
-          case WebSocketMessageType.Close:
-            // The entry is removed before closing, so later broadcasts no longer reach this
-            // socket.
-            Sockets.Remove(kvp);
-            await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, String.Empty, CancellationToken.None);
-            break;
-          case WebSocketMessageType.Text:
-            int count = rcvResult.Count;
-            while (!rcvResult.EndOfMessage)
-            {
-              // A message still unfinished after filling all 1024 bytes is rejected with close
-              // code 1009 (message too big).
-              if (count >= maxMessageSize)
+          var rcvResult = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+          switch (rcvResult.MessageType)
+          {
+            case WebSocketMessageType.Binary:
+              await socketsLock.WaitAsync();
+              Sockets.Remove(kvp);
+              socketsLock.Release();
+              await socket.CloseAsync(WebSocketCloseStatus.InvalidMessageType, "Not supported", CancellationToken.None);
+              break;
+            case WebSocketMessageType.Close:
+              // The entry is removed before closing, so later broadcasts no longer reach this
+              // socket.
+              await socketsLock.WaitAsync();
+              Sockets.Remove(kvp);
+              socketsLock.Release();
+              await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, String.Empty, CancellationToken.None);
+              break;
+            case WebSocketMessageType.Text:
+              int count = rcvResult.Count;
+              while (!rcvResult.EndOfMessage)
               {
-                string closeMessage = String.Format("Too big. Max size {0} bytes.", maxMessageSize);
-                Sockets.Remove(kvp);
-                await socket.CloseAsync(WebSocketCloseStatus.MessageTooBig, closeMessage, CancellationToken.None);
-                return;
+                // A message still unfinished after filling all 1024 bytes is rejected with close
+                // code 1009 (message too big).
+                if (count >= maxMessageSize)
+                {
+                  string closeMessage = String.Format("Too big. Max size {0} bytes.", maxMessageSize);
+                  await socketsLock.WaitAsync();
+                  Sockets.Remove(kvp);
+                  socketsLock.Release();
+                  await socket.CloseAsync(WebSocketCloseStatus.MessageTooBig, closeMessage, CancellationToken.None);
+                  return;
+                }
+
+                // Each fragment is appended after the bytes already read. For example, after a
+                // 600-byte first frame, the next read starts at offset 600 with room for 424 bytes.
+                rcvResult = await socket.ReceiveAsync(new ArraySegment<byte>(buffer, count, maxMessageSize - count), CancellationToken.None);
+                count += rcvResult.Count;
               }
 
-              // Each fragment is appended after the bytes already read. For example, after a
-              // 600-byte first frame, the next read starts at offset 600 with room for 424 bytes.
-              rcvResult = await socket.ReceiveAsync(new ArraySegment<byte>(buffer, count, maxMessageSize - count), CancellationToken.None);
-              count += rcvResult.Count;
-            }
+              string receivedString = Encoding.UTF8.GetString(buffer, 0, count);
+              var msg = wsContext.Headers["X-ClientID"] + " > " + receivedString;
 
-            string receivedString = Encoding.UTF8.GetString(buffer, 0, count);
-            var msg = wsContext.Headers["X-ClientID"] + " > " + receivedString;
+              // The message is encoded once, and the same buffer is sent to every client.
+              ArraySegment<byte> outBuffer = new ArraySegment<byte>(System.Text.Encoding.UTF8.GetBytes(msg));
 
-            // The message is encoded once, and the same buffer is sent to every client.
-            ArraySegment<byte> outBuffer = new ArraySegment<byte>(System.Text.Encoding.UTF8.GetBytes(msg));
-
-            foreach (var kvpSocket in Sockets)
-            {
-              WebSocket destSocket = kvpSocket.Item2;
-              if (destSocket != null)
-                await destSocket.SendAsync(outBuffer, WebSocketMessageType.Text, true, CancellationToken.None);
-            }
-            break;
+              await socketsLock.WaitAsync();
+              foreach (var kvpSocket in Sockets)
+              {
+                WebSocket destSocket = kvpSocket.Item2;
+                if (destSocket != null)
+                  try
+                  {
+                    await destSocket.SendAsync(outBuffer, WebSocketMessageType.Text, true, CancellationToken.None);
+                  }
+                  catch (Exception)
+                  {
+                    // Its own handler removes a dropped socket.
+                  }
+              }
+              socketsLock.Release();
+              break;
+          }
         }
+      }
+      finally
+      {
+        await socketsLock.WaitAsync();
+        Sockets.Remove(kvp);
+        socketsLock.Release();
       }
     }
   }
