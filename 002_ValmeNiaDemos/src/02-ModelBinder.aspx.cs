@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Web;
 using System.Web.UI;
@@ -34,7 +35,8 @@ namespace ValmeNia.Demos
 
         public bool UpdateProduct(Product p)
         {
-            context.Attach(p);
+            context.AttachTo("Products", p);
+            context.ObjectStateManager.ChangeObjectState(p, EntityState.Modified);
             context.SaveChanges();
             return true;
         }

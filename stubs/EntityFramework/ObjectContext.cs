@@ -9,6 +9,14 @@ using System.Linq;
 using System.Reflection;
 using Mono.Data.Sqlite;
 
+namespace System.Data
+{
+    public enum EntityState
+    {
+        Modified = 16
+    }
+}
+
 namespace System.Data.EntityClient
 {
     public class EntityConnection : IDisposable
@@ -50,7 +58,6 @@ namespace System.Data.Objects
     public class ObjectContext : IDisposable
     {
         private readonly EntityConnection connection;
-        private readonly List<Tuple<string, EntityObject>> changes = new List<Tuple<string, EntityObject>>();
 
         public ObjectContext(string connectionString, string defaultContainerName)
             : this(new EntityConnection(connectionString), defaultContainerName)
@@ -64,22 +71,20 @@ namespace System.Data.Objects
 
         public ObjectContextOptions ContextOptions { get; } = new ObjectContextOptions();
 
+        public ObjectStateManager ObjectStateManager { get; } = new ObjectStateManager();
+
         public ObjectSet<T> CreateObjectSet<T>(string entitySetName) where T : EntityObject, new() => new ObjectSet<T>(this, entitySetName);
 
-        public void AddObject(string entitySetName, object entity) => changes.Add(Tuple.Create(entitySetName, (EntityObject)entity));
+        public void AddObject(string entitySetName, object entity) => ObjectStateManager.Changes.Add(Tuple.Create(entitySetName, (EntityObject)entity));
 
-        // The entity is taken as the current state of its row; its set is the context's ObjectSet of its type.
-        public void Attach(EntityObject entity)
-        {
-            var setType = typeof(ObjectSet<>).MakeGenericType(entity.GetType());
-            AddObject(GetType().GetProperties().First(p => p.PropertyType == setType).Name, entity);
-        }
+        // Attached unchanged: SaveChanges writes it once its state is Modified.
+        public void AttachTo(string entitySetName, object entity) => ObjectStateManager.Attached[entity] = entitySetName;
 
-        // Writes each added or attached entity in place of the row with its key.
+        // Writes each added or modified entity in place of the row with its key.
         public int SaveChanges()
         {
             int count = 0;
-            foreach (var change in changes)
+            foreach (var change in ObjectStateManager.Changes)
             {
                 var properties = ScalarProperties(change.Item2.GetType());
                 var names = properties.Select(p => p.Name);
@@ -89,7 +94,7 @@ namespace System.Data.Objects
                     command.Parameters.AddWithValue("@" + property.Name, property.GetValue(change.Item2, null));
                 count += command.ExecuteNonQuery();
             }
-            changes.Clear();
+            ObjectStateManager.Changes.Clear();
             return count;
         }
 
@@ -112,6 +117,14 @@ namespace System.Data.Objects
             type.GetProperties().Where(p => p.IsDefined(typeof(EdmScalarPropertyAttribute), true));
 
         public void Dispose() => connection.Dispose();
+    }
+
+    public class ObjectStateManager
+    {
+        internal readonly Dictionary<object, string> Attached = new Dictionary<object, string>();
+        internal readonly List<Tuple<string, EntityObject>> Changes = new List<Tuple<string, EntityObject>>();
+
+        public void ChangeObjectState(object entity, EntityState entityState) => Changes.Add(Tuple.Create(Attached[entity], (EntityObject)entity));
     }
 
     // Each enumeration, also of a query built on the set, reads the rows of the table that the set names.
@@ -147,7 +160,7 @@ namespace System.Data.Objects.DataClasses
             return value;
         }
 
-        // Attach takes an entity whole, so no change is tracked property by property.
+        // An entity is written whole, so no change is tracked property by property.
         protected void ReportPropertyChanging(string property)
         {
         }
