@@ -9,10 +9,10 @@ namespace _04_Buindling_Minification
 
         protected void Application_Start(object sender, EventArgs e)
         {
-            RegisterRoutes();
+            RegisterBundles();
         }
 
-        void RegisterRoutes()
+        void RegisterBundles()
         {
             // Turns on the default bundles for the whole application; it runs only from
             // Application_Start, so it happens once per application start.
