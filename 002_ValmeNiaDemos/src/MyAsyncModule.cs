@@ -18,9 +18,8 @@ namespace ValmeNia.Demos {
         private async Task CallService(object sender, EventArgs e) {
             var webClient = new WebClient();
             String downloadString = await webClient.DownloadStringTaskAsync("http://www.asp.net/");
-            string sa = downloadString;
             // The result is discarded; nothing reaches the response.
-            sa += "TEST!";
+            downloadString += "TEST!";
         }
     }
 }
