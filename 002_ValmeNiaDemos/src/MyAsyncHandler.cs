@@ -1,5 +1,0 @@
-using System.Web.UI;
-using System.Web;
-
-namespace ValmeNia.Demos {
-}
