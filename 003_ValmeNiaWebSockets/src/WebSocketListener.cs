@@ -113,7 +113,7 @@ namespace ValmeNia.WebSockets
               var msg = wsContext.Headers["X-ClientID"] + " > " + receivedString;
 
               // The message is encoded once, and the same buffer is sent to every client.
-              ArraySegment<byte> outBuffer = new ArraySegment<byte>(System.Text.Encoding.UTF8.GetBytes(msg));
+              ArraySegment<byte> outBuffer = new ArraySegment<byte>(Encoding.UTF8.GetBytes(msg));
 
               await socketsLock.WaitAsync();
               foreach (var kvpSocket in Sockets)
